@@ -101,8 +101,11 @@ public class TalentPageTests
     [Fact]
     public void SkillIsSavedWithSelectVideoAsNone()
     {
+        string[] before = Rows(Site.SignedIn(), "GridView2");
         Site s = AddSkill("0");
-        Assert.Matches("<td>0</td><td>2</td><td>Singer</td><td>Playback</td><td>&nbsp;</td><td>&nbsp;</td><td>Voice sample</td>", s.Html);
+        string id = Rows(s, "GridView2")[0];
+        Assert.DoesNotContain(id, before);
+        Assert.Contains("<td>" + id + "</td><td>1</td><td>2</td><td>4</td><td>Expert</td><td>0</td><td>2</td><td>Singer</td><td>Playback</td>", s.Html);
     }
 
     static string[] Rows(Site s, string grid) =>
