@@ -7,7 +7,7 @@ class Site
 {
     static readonly Uri Base = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/");
     readonly HttpClient Http = new HttpClient();
-    Uri Page;
+    public Uri Page;
     public string Html;
 
     public static Site SignedIn(string password = "talent123")

@@ -14,6 +14,8 @@ public class TalentPageTests
         Site s = Site.SignedIn("wrong");
         Assert.Contains("Wrong user name or password", s.Html);
         Assert.DoesNotContain("Label11", s.Get("Talents/Default.aspx"));
+        s = Site.SignedIn();
+        Assert.Contains("Sign in", new Site { Html = s.Html, Page = s.Page }.Post("Button2", "Add experience"));
     }
 
     [Fact]

@@ -11,6 +11,10 @@ public partial class Talents_Default : System.Web.UI.Page
     AuditionBuilderProperty AP = new AuditionBuilderProperty();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (IsPostBack && Session["userid"] == null)
+        {
+            Response.Redirect("~/Visitor/auditionbuilder.aspx");
+        }
         if (!IsPostBack)
         {
             if (Session["userid"] != null)
