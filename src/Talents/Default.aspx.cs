@@ -46,7 +46,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillSubcategorybyCategory()
     {
-        DropDownList9.DataSource = ((AuditionBuilderDataservices)AP).GetCastingSubcategorybyCategory(DropDownList8.SelectedItem.Text);
+        DropDownList9.DataSource = AP.GetCastingSubcategorybyCategory(DropDownList8.SelectedItem.Text);
         DropDownList9.DataTextField = "casting_subcat_name";
         DropDownList9.DataValueField = "casting_subcat_id";
         DropDownList9.DataBind();
@@ -57,7 +57,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillCategory()
     {
-        DropDownList8.DataSource = ((AuditionBuilderDataservices)AP).GetCastingCategory();
+        DropDownList8.DataSource = AP.GetCastingCategory();
         DropDownList8.DataTextField="casting_cat_name";
         DropDownList8.DataValueField="casting_cat_id";
         DropDownList8.DataBind();
@@ -69,7 +69,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillAudiolist()
     {
-        DropDownList7.DataSource = ((AuditionBuilderDataservices)AP).GetAudiobyUserid(Convert.ToInt16(Session["userid"].ToString()));
+        DropDownList7.DataSource = AP.GetAudiobyUserid(Convert.ToInt16(Session["userid"].ToString()));
         DropDownList7.DataTextField = "audio_title";
         DropDownList7.DataValueField = "audio_id";
         DropDownList7.DataBind();
@@ -78,7 +78,7 @@ public partial class Talents_Default : System.Web.UI.Page
         Li.Value = "0";
         DropDownList7.Items.Insert(0, Li);
 
-        DropDownList12.DataSource = ((AuditionBuilderDataservices)AP).GetAudiobyUserid(Convert.ToInt16(Session["userid"].ToString()));
+        DropDownList12.DataSource = AP.GetAudiobyUserid(Convert.ToInt16(Session["userid"].ToString()));
         DropDownList12.DataTextField = "audio_title";
         DropDownList12.DataValueField = "audio_id";
         DropDownList12.DataBind();
@@ -86,7 +86,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillVideolist()
     {
-        DropDownList6.DataSource = ((AuditionBuilderDataservices)AP).GetVideobyUserid(Convert.ToInt16(Session["userid"].ToString()));
+        DropDownList6.DataSource = AP.GetVideobyUserid(Convert.ToInt16(Session["userid"].ToString()));
         DropDownList6.DataTextField = "video_title";
         DropDownList6.DataValueField = "video_id";
         DropDownList6.DataBind();
@@ -95,7 +95,7 @@ public partial class Talents_Default : System.Web.UI.Page
         Li.Value = "0";
         DropDownList6.Items.Insert(0, Li);
 
-        DropDownList11.DataSource = ((AuditionBuilderDataservices)AP).GetVideobyUserid(Convert.ToInt16(Session["userid"].ToString()));
+        DropDownList11.DataSource = AP.GetVideobyUserid(Convert.ToInt16(Session["userid"].ToString()));
         DropDownList11.DataTextField = "video_title";
         DropDownList11.DataValueField = "video_id";
         DropDownList11.DataBind();
@@ -104,8 +104,8 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillData()
     {
-        Image2.ImageUrl = ((AuditionBuilderDataservices)AP).GetUserDatabyUserid(Convert.ToInt16(Session["userid"].ToString())).Rows[0]["profile_image"].ToString();
-        Label11.Text = ((AuditionBuilderDataservices)AP).GetUserDatabyUserid(Convert.ToInt16(Session["userid"].ToString())).Rows[0]["user_name"].ToString();
+        Image2.ImageUrl = AP.GetUserDatabyUserid(Convert.ToInt16(Session["userid"].ToString())).Rows[0]["profile_image"].ToString();
+        Label11.Text = AP.GetUserDatabyUserid(Convert.ToInt16(Session["userid"].ToString())).Rows[0]["user_name"].ToString();
         
     }
     private void FillCity()
@@ -124,7 +124,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     public void FillCountryList()
     {
-        DropDownList1.DataSource = ((AuditionBuilderDataservices)AP).GetCountries();
+        DropDownList1.DataSource = AP.GetCountries();
         DropDownList1.DataTextField = "country_name";
         DropDownList1.DataValueField = "country_id";
         DropDownList1.DataBind();
@@ -135,7 +135,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     public void FillStatebyCountry()
     {
-        DropDownList2.DataSource = ((AuditionBuilderDataservices)AP).GetStateByCountry(DropDownList1.SelectedItem.Text.ToString());
+        DropDownList2.DataSource = AP.GetStateByCountry(DropDownList1.SelectedItem.Text.ToString());
         DropDownList2.DataTextField = "state_name";
         DropDownList2.DataValueField = "state_id";
         DropDownList2.DataBind();
@@ -146,7 +146,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     public void FillCitybyState()
     {
-        DropDownList3.DataSource = ((AuditionBuilderDataservices)AP).GetCitiesbyState(DropDownList2.SelectedItem.Text.ToString());
+        DropDownList3.DataSource = AP.GetCitiesbyState(DropDownList2.SelectedItem.Text.ToString());
         DropDownList3.DataTextField = "city_name";
         DropDownList3.DataValueField = "city_id";
         DropDownList3.DataBind();
@@ -188,7 +188,7 @@ public partial class Talents_Default : System.Web.UI.Page
             AP.email_id = TextBox7.Text;
             AP.user_id = Convert.ToInt16(Session["userid"].ToString());
 
-            ((AuditionBuilderDataservices)AP).UpdateUser(AP);
+            AP.UpdateUser(AP);
             ScriptManager.RegisterStartupScript(this, this.GetType(), "showalert", "alert('Successfully updated');", true);
             FillData();
         }
@@ -249,7 +249,7 @@ public partial class Talents_Default : System.Web.UI.Page
             AP.audio_id = 0;
         }
         AP.user_id = Convert.ToInt16(Session["userid"].ToString());
-        ((AuditionBuilderDataservices)AP).SubmitExperience(AP);
+        AP.SubmitExperience(AP);
         Response.Write("<script javascript>alert('Experience Successfully submitted');</script>");
     }
     protected void Button4_Click(object sender, EventArgs e)
@@ -277,17 +277,17 @@ public partial class Talents_Default : System.Web.UI.Page
         }
 
         AP.user_id = Convert.ToInt16(Session["userid"].ToString());
-        ((AuditionBuilderDataservices)AP).SubmitSkills(AP);
+        AP.SubmitSkills(AP);
         Response.Write("<script javascript>alert('Skill Successfully submitted');</script>");
     }
     protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        ((AuditionBuilderDataservices)AP).DeleteExperience(Convert.ToInt16(GridView1.DataKeys[e.RowIndex].Value));
+        AP.DeleteExperience(Convert.ToInt16(GridView1.DataKeys[e.RowIndex].Value));
         FillExpGrid();
     }
     private void FillExpGrid()
     {
-        GridView1.DataSource = ((AuditionBuilderDataservices)AP).GetTalentExperiencebyid(Convert.ToInt16(Session["userid"].ToString()));
+        GridView1.DataSource = AP.GetTalentExperiencebyid(Convert.ToInt16(Session["userid"].ToString()));
         GridView1.DataBind();
     }
     protected void GridView1_PageIndexChanging(object sender, GridViewPageEventArgs e)
@@ -302,12 +302,12 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     private void FillSkillGrid()
     {
-        GridView2.DataSource = ((AuditionBuilderDataservices)AP).GetTalentSkillsbyid(Convert.ToInt16(Session["userid"].ToString()));
+        GridView2.DataSource = AP.GetTalentSkillsbyid(Convert.ToInt16(Session["userid"].ToString()));
         GridView2.DataBind();
     }
     protected void GridView2_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        ((AuditionBuilderDataservices)AP).DeleteSkills(Convert.ToInt16(GridView2.DataKeys[e.RowIndex].Value));
+        AP.DeleteSkills(Convert.ToInt16(GridView2.DataKeys[e.RowIndex].Value));
         FillSkillGrid();
     }
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
