@@ -135,7 +135,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     public void FillStatebyCountry()
     {
-        DropDownList2.DataSource = AP.GetStateByCountry(DropDownList1.SelectedItem.Text.ToString());
+        DropDownList2.DataSource = AP.GetStateByCountry(DropDownList1.SelectedItem.Text);
         DropDownList2.DataTextField = "state_name";
         DropDownList2.DataValueField = "state_id";
         DropDownList2.DataBind();
@@ -146,7 +146,7 @@ public partial class Talents_Default : System.Web.UI.Page
     }
     public void FillCitybyState()
     {
-        DropDownList3.DataSource = AP.GetCitiesbyState(DropDownList2.SelectedItem.Text.ToString());
+        DropDownList3.DataSource = AP.GetCitiesbyState(DropDownList2.SelectedItem.Text);
         DropDownList3.DataTextField = "city_name";
         DropDownList3.DataValueField = "city_id";
         DropDownList3.DataBind();
@@ -315,14 +315,14 @@ public partial class Talents_Default : System.Web.UI.Page
         if (e.CommandName == "video")
         {
             AP.video_path = e.CommandArgument.ToString();
-            QuickTime1.VideoURL = AP.video_path.ToString();
+            QuickTime1.VideoURL = AP.video_path;
             ModalPopupExtender1.Show();
         }
 
         if (e.CommandName == "audio")
         {
             AP.audio_path = e.CommandArgument.ToString();
-            QuickTime2.VideoURL = AP.audio_path.ToString();
+            QuickTime2.VideoURL = AP.audio_path;
             ModalPopupExtender3.Show();
         }
     }
@@ -331,14 +331,14 @@ public partial class Talents_Default : System.Web.UI.Page
         if (e.CommandName == "video")
         {
             AP.video_path = e.CommandArgument.ToString();
-            QuickTime3.VideoURL = AP.video_path.ToString();
+            QuickTime3.VideoURL = AP.video_path;
             ModalPopupExtender2.Show();
         }
 
         if (e.CommandName == "audio")
         {
             AP.audio_path = e.CommandArgument.ToString();
-            QuickTime4.VideoURL = AP.audio_path.ToString();
+            QuickTime4.VideoURL = AP.audio_path;
             ModalPopupExtender4.Show();
         }
     }
